@@ -1,0 +1,64 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class NotesCollector : MonoBehaviour {
+	private int totalCollected = 0;
+	private int collectionGoal;
+	
+	public Text collectText;
+	public Text questText;
+	
+	public QuestManager questManager;
+	
+	public GameObject player;
+	
+	/// <summary>
+	/// APOCALYPSE has no case, so collectionGoal stays 0 and the == check never completes the
+	/// quest.
+	/// </summary>
+	void Start () {
+		switch(GlobalVars.difficultySetting){
+			case GlobalVars.DifficultySetting.NORMAL:
+				collectionGoal = 5;
+				break;
+				
+			case GlobalVars.DifficultySetting.HARD:
+				collectionGoal = 10;
+				break;
+				
+			case GlobalVars.DifficultySetting.VERY_HARD:
+				collectionGoal = 15;
+				break;
+				
+			case GlobalVars.DifficultySetting.EVIL:
+				collectionGoal = 20;
+				break;
+		}
+		questText.text = "Collect "+collectionGoal+" Notes";
+	}
+
+	public void addToTotal () {
+		totalCollected++;
+		
+		collectText.text = "Seen "+totalCollected+" of 20 Notes";
+
+		Debug.Log(this.gameObject.name);
+		
+		// Sound
+		this.gameObject.GetComponent<AudioSource>().Play();
+		
+		// An exact equality means the tick and level-up happen once, even if more notes are
+		// collected after the goal.
+		if(totalCollected == collectionGoal){
+			questManager.changeImageToTick(3);
+			Invoke("displayLevelUp",1);
+		}
+	}
+	
+	void displayLevelUp () {
+		//leveled up!
+		Point pFlag = player.AddComponent<Point>();
+		pFlag.value = "lvl up!";
+		pFlag.UseColour(Color.red);
+	}
+}

@@ -1,0 +1,21 @@
+/*
+ * Forwards each newly begun touch as an OnMouseDown message to the object hit by a main-camera
+ * ray, so click handlers also answer touches.
+ */
+using UnityEngine;
+ 
+public class TouchToMouse : MonoBehaviour {
+    void Update () {
+        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+        foreach (Touch touch in Input.touches) {
+       
+            RaycastHit hit;
+            if (!Physics.Raycast(ray, out hit))
+                continue;
+
+            if (touch.phase == TouchPhase.Began) {
+                hit.transform.gameObject.SendMessage("OnMouseDown");
+            }
+        }
+    }
+}

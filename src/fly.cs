@@ -1,0 +1,10 @@
+/*
+ * An empty MonoBehaviour with no fields or behaviour.
+ */
+using UnityEngine;
+
+
+
+public class fly : MonoBehaviour
+{
+}
