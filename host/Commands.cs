@@ -1,0 +1,117 @@
+// Reads the player's typed commands, drives the engine stand-in and reports what changed.
+// go, face and attack stand in for the player controller, which was never part of the game's code.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Commands {
+	const string AttackClip = "Allosaurus_Attack02";
+	readonly List<string> output = new List<string>();
+	readonly HashSet<string> seen = new HashSet<string>();
+	Dictionary<Text, string> texts = new Dictionary<Text, string>();
+	int logged;
+	string level;
+
+	public Commands () {
+		EngineHost.afterFrame = Collect;
+	}
+
+	// Starts the game afresh at the main menu.
+	public List<string> Start () {
+		Scenes.Register();
+		EngineHost.Reset();
+		EngineHost.LoadLevel("mainmenu");
+		return Run("wait 0");
+	}
+
+	public List<string> Run (string line) {
+		output.Clear();
+		seen.Clear();
+		foreach (Drawn d in EngineHost.Drawn) seen.Add(d.ToString());
+		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string rest = words.Length > 1 ? line.Trim().Substring(words[0].Length + 1) : "";
+		switch (words.Length == 0 ? "" : words[0]) {
+		case "": break;
+		case "wait": EngineHost.Run(Number(rest)); break;
+		case "hold": EngineHost.Hold(Key(words[1]), Number(words[2])); break;
+		case "click": EngineHost.Click(); break;
+		case "touch": EngineHost.Touch(); break;
+		case "type": EngineHost.Type(rest); break;
+		case "quit": EngineHost.quit = true; break;
+		case "go": Go(rest); break;
+		case "face": Player().transform.LookAt(Flat(Target(rest).transform.position)); break;
+		case "attack": Attack(); break;
+		default: EngineHost.Press(Key(words[0])); break;
+		}
+		Collect();
+		return new List<string>(output);
+	}
+
+	static float Number (string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+	static KeyCode Key (string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name); }
+	static GameObject Player () { return EngineHost.Find("Player"); }
+	static Vector3 Flat (Vector3 p) { return new Vector3(p.x, Player().transform.position.y, p.z); }
+
+	static GameObject Target (string name) {
+		GameObject target = GameObject.Find(name) ?? EngineHost.Find(name);
+		if (target == null) throw new ArgumentException("nothing is called " + name);
+		return target;
+	}
+
+	void Go (string args) {
+		string[] words = args.Split(' ');
+		float distance;
+		string name = args;
+		if (words.Length > 1 && float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out distance)) {
+			name = args.Substring(0, args.LastIndexOf(' '));
+		} else {
+			distance = 0;
+		}
+		Transform player = Player().transform;
+		Vector3 destination = Target(name).transform.position;
+		Vector3 way = destination - player.position;
+		player.position = way.magnitude > distance ? destination - way.normalized * distance : player.position;
+		EngineHost.Frame();
+	}
+
+	void Attack () {
+		GameObject player = Player();
+		Collider hitBox = player.transform.Find("PlayerAttackHitBox").GetComponent<Collider>();
+		player.animation.Play(AttackClip);
+		hitBox.enabled = true;
+		do {
+			EngineHost.Frame();
+		} while (player.animation[AttackClip].enabled && !EngineHost.quit);
+		hitBox.enabled = false;
+	}
+
+	// Called after every frame, so what shows only for a moment is reported too.
+	void Collect () {
+		if (Application.loadedLevelName != level) {
+			level = Application.loadedLevelName;
+			output.Add("level: " + level);
+			texts = new Dictionary<Text, string>();
+		}
+		for (; logged < EngineHost.log.Count; logged++) output.Add("log: " + EngineHost.log[logged]);
+		foreach (Drawn d in EngineHost.Drawn) {
+			if (seen.Add(d.ToString())) output.Add(d.kind + ": " + d.text + " (" + ColourName(d.color) + ")");
+		}
+		foreach (Text t in EngineHost.All<Text>()) {
+			string before;
+			if (!texts.TryGetValue(t, out before) || before != t.text) {
+				if (before != null || t.text != "") output.Add("text " + t.name + ": " + t.text);
+				texts[t] = t.text;
+			}
+		}
+	}
+
+	static string ColourName (Color c) {
+		string[] names = { "white", "black", "red", "green", "blue", "yellow", "grey" };
+		Color[] colours = { Color.white, Color.black, Color.red, Color.green, Color.blue, Color.yellow, Color.grey };
+		int i = Array.IndexOf(colours, c);
+		return i < 0 ? c.ToString() : names[i];
+	}
+}

@@ -1,0 +1,49 @@
+// Plays the game as a player would: the host's scene builders and typed commands, from the main menu.
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Play {
+	readonly Commands commands = new Commands();
+
+	public Play (string savedPrefs = null) {
+		File.Delete("leaderboard.txt");
+		File.Delete("PlayerPrefs.txt");
+		if (savedPrefs != null) File.WriteAllText("PlayerPrefs.txt", savedPrefs);
+		commands.Start();
+	}
+
+	// Saved achievements with the given number of goals earned, counted across the difficulties.
+	public static string Achievements (int earned) {
+		string[] keys = { "Normal Achievements", "Hard Achievements", "Very Hard Achievements", "Evil Achievements" };
+		string prefs = "";
+		for (int i = 0; i < 4; i++) {
+			int here = System.Math.Clamp(earned - 10 * i, 0, 10);
+			prefs += keys[i] + "\t" + new string('1', here) + new string('0', 10 - here) + "\n";
+		}
+		return prefs;
+	}
+
+	public string Do (params string[] lines) {
+		List<string> all = new List<string>();
+		foreach (string line in lines) all.AddRange(commands.Run(line));
+		return string.Join("\n", all);
+	}
+
+	// Plays from the main menu through the intro into the level at the difficulty menu's entry.
+	public Play Level (int difficulty = 0) {
+		Do("Return");
+		for (int i = 0; i < difficulty; i++) Do("DownArrow");
+		Do("Return", "Space", "Space", "Space", "Space", "Space", "Space", "wait 2");
+		Assert.Equal("level01", Application.loadedLevelName);
+		return this;
+	}
+
+	public static GameObject Find (string name) { return EngineHost.Find(name); }
+	public static T Get<T> (string name) where T : Component { return Find(name).GetComponent<T>(); }
+	public static string Text (string name) { return Get<UnityEngine.UI.Text>(name).text; }
+	public static string Quest (int index) { return Get<QuestManager>("Quest Box").goalImages[index].texture.name; }
+}
