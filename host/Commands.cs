@@ -65,7 +65,7 @@ public class Commands {
 		string[] words = args.Split(' ');
 		float distance;
 		string name = args;
-		if (words.Length > 1 && float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out distance)) {
+		if (words.Length > 1 && EngineHost.Find(args) == null && float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out distance)) {
 			name = args.Substring(0, args.LastIndexOf(' '));
 		} else {
 			distance = 0;

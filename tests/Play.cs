@@ -42,6 +42,27 @@ public class Play {
 		return this;
 	}
 
+	// Picks up the four green coins: 100 coins on Normal.
+	public Play Rich () {
+		for (int i = 0; i < 4; i++) Do("go Green Coin");
+		Do("wait 1.5");
+		return this;
+	}
+
+	// Walks into the store, buys the entry that many places down the list and walks out again.
+	public string Buy (int entry) {
+		Do("go Store Entrance");
+		for (int i = 0; i < entry; i++) Do("DownArrow");
+		return Do("Return", "go Default Spawn");
+	}
+
+	// Opens the inventory and uses the item that many places to the right of the first slot.
+	public string Use (int slot = 0) {
+		Do("Tab");
+		for (int i = 0; i < slot; i++) Do("RightArrow");
+		return Do("Return");
+	}
+
 	public static GameObject Find (string name) { return EngineHost.Find(name); }
 	public static T Get<T> (string name) where T : Component { return Find(name).GetComponent<T>(); }
 	public static string Text (string name) { return Get<UnityEngine.UI.Text>(name).text; }
