@@ -49,19 +49,22 @@ public class Play {
 		return this;
 	}
 
-	// Walks into the store, buys the entry that many places down the list and walks out again.
+	// Walks into the store, moves the highlight to the entry, buys it and walks out again.
 	public string Buy (int entry) {
-		Do("go Store Entrance");
-		for (int i = 0; i < entry; i++) Do("DownArrow");
+		Do("go Store Entrance", "wait 0.02");
+		while (Get<UnityEngine.UI.Text>("Store Slot " + (entry + 1) + " Name").color != Color.blue) Do("DownArrow");
 		return Do("Return", "go Default Spawn");
 	}
 
-	// Opens the inventory and uses the item that many places to the right of the first slot.
+	// Opens the inventory, moves the selection box to the slot and uses its item.
 	public string Use (int slot = 0) {
 		Do("Tab");
-		for (int i = 0; i < slot; i++) Do("RightArrow");
+		InventoryManager inventory = Get<InventoryManager>("Display Canvas");
+		while (inventory.SelectionBox.transform.position != inventory.ItemSlots[slot].transform.position) Do("RightArrow");
 		return Do("Return");
 	}
+
+	public static Item.ItemID Slot (int slot) { return Get<InventoryManager>("Display Canvas").ItemSlots[slot].GetComponent<Item>().item; }
 
 	public static GameObject Find (string name) { return EngineHost.Find(name); }
 	public static T Get<T> (string name) where T : Component { return Find(name).GetComponent<T>(); }
