@@ -314,7 +314,7 @@ public static partial class Scenes {
 		race.startingPos = Obj("StartPosition", new Vector3(0, 1, 100));
 		race.startingLine = Obj("Starting Line", new Vector3(0, 1, 102));
 		race.startingLineHorse = Obj("Horse Start", new Vector3(-4, 1, 102));
-		race.startingLinePlayer = Obj("Player Start", new Vector3(4, 1, 102));
+		race.startingLinePlayer = Obj("Player Start", new Vector3(0, 1, 102));
 		race.normalTargets = Course("Normal Race Course", 100);
 		race.hardTargets = Course("Hard Race Course", 120);
 		race.player = player;
@@ -334,7 +334,7 @@ public static partial class Scenes {
 		horse.defaultHorsePathLocations = horse.horsePathLocations;
 		race.horseAI = horse;
 
-		GameObject board = Obj("Hoverboard", new Vector3(4, 1, 102), null, false);
+		GameObject board = Obj("Hoverboard", new Vector3(0, 1, 102), null, false);
 		board.AddComponent<MeshRenderer>();
 		Physical(board, true);
 		RideHoverBoard ride = board.AddComponent<RideHoverBoard>();
@@ -357,7 +357,7 @@ public static partial class Scenes {
 	static void BuildWhale (GameObject coin) {
 		WhaleEvent whale = Obj("WhaleEvent", new Vector3(-150, 1, 80)).AddComponent<WhaleEvent>();
 		whale.pondPoints = Obj("PondPoints");
-		Vector3[] offsets = { new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(-10, 0, 0), new Vector3(0, 0, 10), new Vector3(0, 0, -10) };
+		Vector3[] offsets = { new Vector3(0, 0, 0), new Vector3(15, 0, 0), new Vector3(-15, 0, 0), new Vector3(0, 0, 15), new Vector3(0, 0, -15) };
 		for (int i = 0; i < offsets.Length; i++) {
 			Obj("Pond Point " + (i + 1), new Vector3(-150, 0, 100) + offsets[i], whale.pondPoints);
 		}
