@@ -45,7 +45,7 @@ public class Play {
 	// Picks up the four green coins: 100 coins on Normal.
 	public Play Rich () {
 		for (int i = 0; i < 4; i++) Do("go Green Coin");
-		Do("wait 1.5");
+		Do("wait 2.1");
 		return this;
 	}
 
