@@ -52,7 +52,7 @@ public class Commands {
 
 	static float Number (string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 	static KeyCode Key (string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name); }
-	static GameObject Player () { return EngineHost.Find("Player"); }
+	static GameObject Player () { return Target("Player"); }
 	static Vector3 Flat (Vector3 p) { return new Vector3(p.x, Player().transform.position.y, p.z); }
 
 	static GameObject Target (string name) {

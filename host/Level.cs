@@ -52,7 +52,7 @@ public static partial class Scenes {
 		Physical(stats.physicalHelmet, true);
 		GameObject hitBox = Obj("PlayerAttackHitBox", player);
 		hitBox.tag = "PlayerAttackHitBox";
-		Body(hitBox, 2.5f).enabled = false;
+		Body(hitBox, 3).enabled = false;
 	}
 
 	static void BuildCameras () {
@@ -405,8 +405,8 @@ public static partial class Scenes {
 		for (int i = 0; i < 3; i++) {
 			Obj("Pen Target " + (i + 1), new Vector3(90 + 10 * i, 0, -200), pen);
 		}
-		Obj("Gate Target", new Vector3(100, 0, -175), Obj("Pen 2 Gate Targets"));
-		GameObject gate = Obj("Pen Gate", new Vector3(100, 0, -175));
+		Obj("Gate Target", new Vector3(105.5f, 0, -158.3f), Obj("Pen 2 Gate Targets"));
+		GameObject gate = Obj("Pen Gate", new Vector3(105.5f, 0, -158.3f));
 		gate.tag = "PenGate";
 		Body(gate, 2);
 
@@ -537,9 +537,10 @@ public static partial class Scenes {
 		Sound(boss.gameObject, "Boss_Hit");
 		boss.playerStartingPos = Obj("Boss Arena Start", new Vector3(300, 1, 0)).transform;
 		boss.player = player;
-		boss.boss = Obj("Boss", new Vector3(300, 10, 60), null, false);
-		boss.boss.tag = "Boss";
-		Body(boss.boss, 12);
+		boss.boss = Obj("Boss", new Vector3(300, 1, 60), null, false);
+		GameObject body = Obj("Boss Body", new Vector3(300, 46, 60), boss.boss);
+		body.tag = "Boss";
+		Body(body, 30);
 		boss.healthBarObject = Obj("Boss Health Bar", hud, false);
 		boss.bossHealth = boss.healthBarObject.AddComponent<Slider>();
 		boss.bossHealth.maxValue = 100;
@@ -549,7 +550,7 @@ public static partial class Scenes {
 		boss.timer = Timer("Boss Timer", hud);
 		boss.lavaRockPrefab = LavaRock();
 		boss.wallGorilla = Obj("Wall Gorilla", new Vector3(300, 1, -20));
-		boss.eruptionRate = 3;
+		boss.eruptionRate = 2;
 		boss.levelClearEventManager = clear;
 		boss.musicManager = music;
 		GameObject trigger = Obj("Boss Trigger", new Vector3(300, 1, 20));
