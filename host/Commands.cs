@@ -84,7 +84,7 @@ public class Commands {
 		hitBox.enabled = true;
 		do {
 			EngineHost.Frame();
-		} while (player.animation[AttackClip].enabled && !EngineHost.quit);
+		} while (player != null && player.activeInHierarchy && player.animation[AttackClip].enabled && !EngineHost.quit);
 		hitBox.enabled = false;
 	}
 

@@ -472,7 +472,7 @@ public static partial class Scenes {
 		}
 
 		GameObject banyan = Obj("Banyan", new Vector3(-100, 0, 50));
-		Body(Obj("Wandering Dino", new Vector3(-100, 1, 50)), 1, false).gameObject.AddComponent<AnimalMovementAI>();
+		Body(Obj("Wandering Dino", new Vector3(-100, 1, 50)), 1).gameObject.AddComponent<AnimalMovementAI>();
 		Vector3[] sides = { new Vector3(0, 0, 40), new Vector3(0, 0, -40), new Vector3(40, 0, 0), new Vector3(-40, 0, 0) };
 		foreach (Vector3 side in sides) {
 			GameObject barrier = Obj("Barrier", banyan.transform.position + side);
@@ -550,7 +550,7 @@ public static partial class Scenes {
 		boss.timer = Timer("Boss Timer", hud);
 		boss.lavaRockPrefab = LavaRock();
 		boss.wallGorilla = Obj("Wall Gorilla", new Vector3(300, 1, -20));
-		boss.eruptionRate = 2;
+		boss.eruptionRate = 1.5f;
 		boss.levelClearEventManager = clear;
 		boss.musicManager = music;
 		GameObject trigger = Obj("Boss Trigger", new Vector3(300, 1, 20));

@@ -88,13 +88,20 @@ namespace UnityEngine {
 	public class Animation : Behaviour {
 		public AnimationClip clip;
 		public WrapMode wrapMode;
+		public bool playAutomatically = true;
 		List<AnimationState> states = new List<AnimationState>();
 
 		internal override void CopyFrom(Component source, Dictionary<Object, Object> map) {
 			Animation s = (Animation)source;
 			clip = s.clip;
 			wrapMode = s.wrapMode;
+			playAutomatically = s.playAutomatically;
 			states = s.states.Select(x => new AnimationState { name = x.name, clip = x.clip, speed = x.speed, wrapMode = x.wrapMode }).ToList();
+		}
+
+		internal override void AwakeOnce() {
+			base.AwakeOnce();
+			if (awoken && playAutomatically) Play();
 		}
 
 		public void AddClip(AnimationClip newClip, string newName) {

@@ -60,6 +60,7 @@ namespace UnityEngine {
 			transform.gameObject = this;
 			components.Add(transform);
 			Scene.objects.Add(this);
+			Scene.changed = true;
 			foreach (Type t in types.Skip(transform is RectTransform ? 1 : 0)) AddComponent(t);
 		}
 
@@ -89,6 +90,7 @@ namespace UnityEngine {
 			Component c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
 			components.Add(c);
+			Scene.changed = true;
 			if (activeInHierarchy) c.AwakeOnce();
 			return c;
 		}
@@ -150,6 +152,7 @@ namespace UnityEngine {
 				Component cc = (Component)Activator.CreateInstance(c.GetType());
 				cc.gameObject = copy;
 				copy.components.Add(cc);
+				Scene.changed = true;
 				map[c] = cc;
 			}
 			foreach (Transform child in transform.children) child.gameObject.CloneTree(copy.transform, map);

@@ -32,8 +32,15 @@ namespace UnityEngine {
 			return methods[(type, name, args)] = m;
 		}
 
+		static List<Component> all = new List<Component>();
+		internal static bool changed = true;
+
 		internal static IEnumerable<T> Components<T>() {
-			return objects.ToArray().Where(o => !o.destroyed).SelectMany(o => o.components.OfType<T>());
+			if (changed) {
+				all = objects.Where(o => !o.destroyed).SelectMany(o => o.components).ToList();
+				changed = false;
+			}
+			return all.OfType<T>().Where(c => !((Component)(object)c).destroyed);
 		}
 
 		static IEnumerable<MonoBehaviour> Live() {
@@ -55,6 +62,7 @@ namespace UnityEngine {
 				foreach (Component c in o.components) c.destroyed = true;
 			}
 			objects.Clear();
+			changed = true;
 			invokes.Clear();
 			destroyQueue.Clear();
 			overlaps.Clear();
@@ -114,6 +122,7 @@ namespace UnityEngine {
 				else if (pair.Value is Component c && !c.destroyed) {
 					c.destroyed = true;
 					c.gameObject.components.Remove(c);
+					changed = true;
 				}
 			}
 			invokes.RemoveAll(i => i.target.destroyed);
@@ -126,18 +135,19 @@ namespace UnityEngine {
 			foreach (Transform child in go.transform.children.ToArray()) Kill(child.gameObject);
 			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 			objects.Remove(go);
+			changed = true;
 		}
 
 		static void PhysicsStep(float dt) {
 			foreach (Rigidbody r in Components<Rigidbody>().Where(r => r.gameObject.activeInHierarchy).ToList()) r.Step(dt);
 			foreach (NavMeshAgent a in Components<NavMeshAgent>().Where(a => a.enabled && a.gameObject.activeInHierarchy).ToList()) a.Step(dt);
 			List<Collider> live = LiveColliders();
+			Vector3[] at = live.Select(c => c.transform.position).ToArray();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < live.Count; i++)
 				for (int j = i + 1; j < live.Count; j++) {
 					Collider a = live[i], b = live[j];
-					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject &&
-						Vector3.Distance(a.transform.position, b.transform.position) < a.radius + b.radius)
+					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && Vector3.Distance(at[i], at[j]) < a.radius + b.radius)
 						now.Add((a, b));
 				}
 			HashSet<(Collider, Collider)> before = overlaps;
