@@ -239,8 +239,7 @@ public class AnimalAI : MonoBehaviour {
 		Transform chosenTarget = null;
 		while (true) {
 			
-			// The int Range upper bound is exclusive, so the last element is never picked.
-			int randomIndex = Random.Range(0, coordinates.Length - 1);
+			int randomIndex = Random.Range(0, coordinates.Length);
 			chosenTarget = coordinates[randomIndex];	
 			
 			// If the position is 0,0,0, that's an unusable point. Get a new one!

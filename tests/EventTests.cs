@@ -54,7 +54,11 @@ public class EventTests {
 		Assert.Equal("3", Play.Text("Race Timer"));
 		Assert.True(Play.Find("Hoverboard").activeSelf);
 		Assert.True(Playing("Race_Music"));
-		play.Do("wait 3.1");
+		play.Do("wait 1");
+		Assert.Equal("2", Play.Text("Race Timer"));
+		play.Do("wait 1");
+		Assert.Equal("1", Play.Text("Race Timer"));
+		play.Do("wait 1.1");
 		Assert.False(Play.Find("Race Timer").activeSelf);
 		Assert.Equal("2nd", Play.Text("Race Status"));
 		Assert.Contains("text Race Status: 1st", play.Do("hold W 10"));

@@ -8,6 +8,10 @@ public class QuestTests {
 		Assert.Contains("label: +1 Coin (yellow)", play.Do("go Coin"));
 		Assert.Equal("1", Play.Text("Coin Text"));
 		Assert.True(Play.Get<AudioSource>("Coin Text").isPlaying);
+		Assert.NotNull(Play.Get<Point>("Player"));
+		play.Do("wait 1.6");
+		Assert.Null(Play.Get<Point>("Player"));
+		Assert.Empty(EngineHost.Drawn);
 		Assert.Contains("label: +25 Coins (yellow)", play.Do("go Green Coin"));
 		Assert.Equal("26", Play.Text("Coin Text"));
 		Assert.Equal(1.25f, Play.Get<AudioSource>("Coin Text").pitch);

@@ -7,6 +7,7 @@ public class SurvivalTests {
 		Play play = new Play().Level();
 		AudioSource theme = Play.Find("Music").GetComponents<AudioSource>()[0];
 		GameObject player = Play.Find("Player");
+		Assert.Equal("5", Play.Text("Lives Text"));
 		play.Do("wait 3");
 		play.Do("go Lava");
 		float atDeath = theme.time;
