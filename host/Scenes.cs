@@ -95,10 +95,12 @@ public static partial class Scenes {
 		Camera cam = Cam("Main Camera", new Vector3(0, 5, -20), true);
 		cam.gameObject.AddComponent<VortexEffect>().shader = new Shader { name = "Vortex" };
 		GameObject menu = Obj("Main Menu");
+		menu.AddComponent<GlobalVars>();
 		MainMenuController m = menu.AddComponent<MainMenuController>();
 		Sound(menu, "Menu_Move");
 		Sound(menu, "Menu_Select");
 		m.vehicle = Obj("Hoverboard", new Vector3(0, 1, 0));
+		m.vehicle.AddComponent<fly>();
 		m.camera = cam.gameObject;
 		m.vehicleRotationSpeed = new Vector3(0, 30, 0);
 		m.cameraRotationSpeed = 10;

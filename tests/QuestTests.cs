@@ -47,9 +47,9 @@ public class QuestTests {
 		Assert.Contains("log: 1.8", shown);
 		Assert.Contains("log: harvested", shown);
 		Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), Play.Find("Bush").transform.localScale);
-		Assert.Single(System.Linq.Enumerable.Where(EngineHost.All<CollectCoin>(), c => c.name == "Coin(Clone)"));
+		Assert.Single(EngineHost.All<CollectCoin>(), c => c.name == "Coin(Clone)");
 		Assert.DoesNotContain("harvested", play.Do("attack"));
-		Assert.Single(System.Linq.Enumerable.Where(EngineHost.All<CollectCoin>(), c => c.name == "Coin(Clone)"));
+		Assert.Single(EngineHost.All<CollectCoin>(), c => c.name == "Coin(Clone)");
 	}
 
 	[Fact]
