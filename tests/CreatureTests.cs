@@ -70,7 +70,11 @@ public class CreatureTests {
 		Play play = new Play().Level();
 		play.Do("wait 10.5");
 		Assert.Equal(10, Count("Animal(Clone)"));
-		string shown = play.Do("go Animal Spawn Manager 10", "wait 12");
+		Assert.All(EngineHost.All<AnimalAI>().Where(a => a.gameObject.activeSelf), a => Assert.True(a.GetComponent<Animation>().isPlaying));
+		string shown = play.Do("go Animal Spawn Manager 10");
+		Assert.Contains(EngineHost.All<AnimalAI>(), a => a.GetComponents<AudioSource>()[1].isPlaying);
+		Assert.Contains(EngineHost.All<AnimalAI>(), a => a.GetComponents<AudioSource>()[0].isPlaying);
+		shown += play.Do("wait 12");
 		Assert.Contains("log: Captured", shown);
 		Assert.Contains("label: Combo 10 (yellow)", shown);
 		Assert.Contains("label: 1 UP! (green)", shown);

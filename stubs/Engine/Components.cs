@@ -61,7 +61,6 @@ namespace UnityEngine {
 			}
 			set { mats = new[] { value }; instanced = true; }
 		}
-		public Material sharedMaterial { get { return mats[0]; } set { mats = new[] { value }; instanced = false; } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -82,7 +81,7 @@ namespace UnityEngine {
 		public AnimationClip clip;
 		public WrapMode wrapMode;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return time / length; } set { time = value * length; } }
+		public float normalizedTime { get { return time / length; } }
 	}
 
 	public class Animation : Behaviour {

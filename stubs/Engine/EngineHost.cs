@@ -68,7 +68,7 @@ namespace UnityEngine {
 		}
 
 		public static void Touch() {
-			Input.touchList.Add(new Touch { phase = TouchPhase.Began, position = Input.mousePosition });
+			Input.touchList.Add(new Touch { phase = TouchPhase.Began });
 			Frame();
 		}
 

@@ -47,9 +47,9 @@ namespace UnityEngine {
 			return Components<MonoBehaviour>().Where(b => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy).ToList();
 		}
 
-		static void Send(string message, int args = 0) {
+		static void Send(string message) {
 			foreach (MonoBehaviour b in Live())
-				if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy) b.Call(message, new object[args]);
+				if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy) b.Call(message);
 		}
 
 		internal static void AddInvoke(MonoBehaviour target, string method, float delay, float rate) {
@@ -183,7 +183,6 @@ namespace UnityEngine {
 
 	public struct Touch {
 		public TouchPhase phase;
-		public Vector2 position;
 	}
 
 	public static class Input {
