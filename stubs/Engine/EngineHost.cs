@@ -28,8 +28,11 @@ namespace UnityEngine {
 			quit = false;
 		}
 
+		// The render settings belong to the scene, so a new level starts with its own.
 		public static void LoadLevel(string scene) {
 			Scene.Clear();
+			RenderSettings.fog = false;
+			RenderSettings.skybox = null;
 			Application.loadedLevelName = scene;
 			Time.levelStart = Time.now;
 			Scene.building = true;

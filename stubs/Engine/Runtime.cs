@@ -18,7 +18,7 @@ namespace UnityEngine {
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<InvokeEntry> invokes = new List<InvokeEntry>();
 		internal static List<KeyValuePair<double, Object>> destroyQueue = new List<KeyValuePair<double, Object>>();
-		internal static HashSet<(Collider, Collider)> overlaps = new HashSet<(Collider, Collider)>();
+		internal static List<(Collider, Collider)> overlaps = new List<(Collider, Collider)>();
 		internal static bool building;
 		static long seq;
 		static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
@@ -143,18 +143,19 @@ namespace UnityEngine {
 			foreach (NavMeshAgent a in Components<NavMeshAgent>().Where(a => a.enabled && a.gameObject.activeInHierarchy).ToList()) a.Step(dt);
 			List<Collider> live = LiveColliders();
 			Vector3[] at = live.Select(c => c.transform.position).ToArray();
-			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			List<(Collider, Collider)> now = new List<(Collider, Collider)>();
 			for (int i = 0; i < live.Count; i++)
 				for (int j = i + 1; j < live.Count; j++) {
 					Collider a = live[i], b = live[j];
 					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && Vector3.Distance(at[i], at[j]) < a.radius + b.radius)
 						now.Add((a, b));
 				}
-			HashSet<(Collider, Collider)> before = overlaps;
+			HashSet<(Collider, Collider)> before = new HashSet<(Collider, Collider)>(overlaps), current = new HashSet<(Collider, Collider)>(now);
+			List<(Collider, Collider)> ended = overlaps.Where(p => !current.Contains(p)).ToList();
 			overlaps = now;
-			foreach ((Collider a, Collider b) in before.Where(p => !now.Contains(p)).ToList())
+			foreach ((Collider a, Collider b) in ended)
 				if (a.Live && b.Live) Trigger("OnTriggerExit", a, b);
-			foreach ((Collider a, Collider b) in now.ToList()) {
+			foreach ((Collider a, Collider b) in now) {
 				if (!a.Live || !b.Live) continue;
 				Trigger(before.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter", a, b);
 			}
