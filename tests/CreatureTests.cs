@@ -117,9 +117,7 @@ public class CreatureTests {
 
 	[Fact]
 	public void ApocalypseBoss () {
-		Play play = new Play(Play.Achievements(40));
-		play.Do("Return", "DownArrow", "DownArrow", "DownArrow", "DownArrow", "Return");
-		play.Do("Space", "Space", "Space", "Space", "Space", "Space", "wait 2");
+		Play play = new Play(Play.Achievements(40)).Level(4);
 		Assert.True(Play.Find("Apocalypse Event").activeSelf);
 		Assert.Equal(new Vector3(300, 1, 0), Play.Find("Player").transform.position);
 		Assert.Equal("1", Play.Text("Lives Text"));
@@ -150,9 +148,8 @@ public class CreatureTests {
 		Assert.False(Play.Find("Boss Timer").activeSelf);
 		Assert.Equal("0", Play.Text("Result Value"));
 
-		play = new Play(Play.Achievements(40));
-		play.Do("Return", "DownArrow", "DownArrow", "DownArrow", "DownArrow", "Return");
-		play.Do("Space", "Space", "Space", "Space", "Space", "Space", "wait 2", "go Boss Trigger");
+		play = new Play(Play.Achievements(40)).Level(4);
+		play.Do("go Boss Trigger");
 		Assert.DoesNotContain("level: gameover", play.Do("wait 99.9"));
 		Assert.Contains("level: gameover", play.Do("wait 0.2"));
 	}
