@@ -26,9 +26,7 @@ public class RulesTests {
 	public void TooPoorIsSaidBeforeFull () {
 		Play play = new Play().Level();
 		for (int i = 0; i < 8; i++) play.Buy(4);
-		play.Do("go Store Entrance");
-		while (Play.Get<UnityEngine.UI.Text>("Store Slot 1 Name").color != Color.blue) play.Do("DownArrow");
-		play.Do("Return");
+		play.Buy(0);
 		Assert.Equal(StoreMenu.TOO_POOR_TEXT, Play.Text("Store Dialog"));
 		Assert.Equal("0", Play.Text("Coin Text"));
 	}
