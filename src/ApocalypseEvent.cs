@@ -3,7 +3,7 @@
  * BeginEvent, which BossTrigger calls when the player enters, activates the boss, health bar and a
  * countdown, and starts repeated lava-rock eruptions from the boss. Each damageBoss call plays a
  * sound and removes 5 health; at zero or below, winGame hides the timer and hands over to the
- * level-clear manager. Update loads the game-over scene once the started countdown hits zero.
+ * level-clear manager, ending the fight. Update loads the game-over scene once the started countdown hits zero.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -109,6 +109,7 @@ public class ApocalypseEvent : MonoBehaviour {
 
     public void winGame()
     {
+        started = false;
         timer.gameObject.SetActive(false);
         levelClearEventManager.BeginEvent();
     }

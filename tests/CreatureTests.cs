@@ -122,6 +122,7 @@ public class CreatureTests {
 		Assert.Equal(new Vector3(300, 1, 0), Play.Find("Player").transform.position);
 		Assert.Equal("1", Play.Text("Lives Text"));
 		Assert.Contains("log: started", play.Do("go Boss Trigger"));
+		float fightStart = Time.time;
 		Assert.True(Play.Find("Boss").activeSelf);
 		Assert.True(Play.Find("Boss Health Bar").activeSelf);
 		Assert.Equal("100", Play.Text("Boss Timer"));
@@ -147,6 +148,10 @@ public class CreatureTests {
 		Assert.True(Play.Find("Level Clear Event").activeSelf);
 		Assert.False(Play.Find("Boss Timer").activeSelf);
 		Assert.Equal("0", Play.Text("Result Value"));
+		float toTimerEnd = System.Math.Max(9, 100.5f - (Time.time - fightStart));
+		Assert.DoesNotContain("level: gameover", play.Do("wait " + toTimerEnd.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+		play.Do("type Rex", "wait 0.02", "Return");
+		Assert.Matches("^Rex\\|50\\|[0-9]+\n$", System.IO.File.ReadAllText("leaderboard.txt"));
 
 		play = new Play(Play.Achievements(40)).Level(4);
 		play.Do("go Boss Trigger");
