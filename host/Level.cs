@@ -452,13 +452,14 @@ public static partial class Scenes {
 		GameObject wolf = Enemy("Wolf", null, "Wolf_Die", 1f, coin, 3);
 		wolf.AddComponent<NavMeshAgent>();
 		Animation wolfAnimation = Clips(wolf, "Allosaurus_Walk", 1f, "Allosaurus_Run", 0.6f, "Allosaurus_Attack02", 0.8f);
+		wolfAnimation.wrapMode = WrapMode.Loop;
 		wolf.AddComponent<WolfAI>();
 		Sound(wolf, "Footstep");
 		Sound(wolf, "Footstep_Right");
 		Sound(wolf, "Roar");
 		Sound(wolf, "Scream");
 		GameObject bite = Obj("Wolf Attack HitBox", new Vector3(0, 0, 1.5f), wolf);
-		Body(bite, 1.5f);
+		Body(bite, 1);
 		bite.AddComponent<WolfAttackHitBox>().animation = wolfAnimation;
 		wolves.wolfPrefab = wolf;
 
@@ -545,7 +546,7 @@ public static partial class Scenes {
 		boss.bossHealth = boss.healthBarObject.AddComponent<Slider>();
 		boss.bossHealth.maxValue = 100;
 		boss.bossHealth.value = 100;
-		boss.safeZone = Obj("Safe Zone", new Vector3(300, 1, 0));
+		boss.safeZone = Obj("Safe Zone", new Vector3(300, 1, 0), boss.gameObject);
 		boss.revengeBox = Obj("Revenge Box", new Vector3(300, 1, 10));
 		boss.timer = Timer("Boss Timer", hud);
 		boss.lavaRockPrefab = LavaRock();
@@ -553,7 +554,7 @@ public static partial class Scenes {
 		boss.eruptionRate = 1.5f;
 		boss.levelClearEventManager = clear;
 		boss.musicManager = music;
-		GameObject trigger = Obj("Boss Trigger", new Vector3(300, 1, 20));
+		GameObject trigger = Obj("Boss Trigger", new Vector3(300, 1, 20), boss.safeZone);
 		Body(trigger, 1.5f);
 		trigger.AddComponent<BossTrigger>().apocalypseEvent = boss;
 	}

@@ -41,6 +41,8 @@ public class CreatureTests {
 		}
 		Assert.True(footsteps);
 		Assert.True(sounds[1].isPlaying || sounds[0].isPlaying);
+		play.Do("wait 2");
+		Assert.True(wolf.GetComponent<Animation>()["Allosaurus_Walk"].enabled);
 
 		play.Do("go Wolf(Clone) 3", "attack", "wait 2.5");
 		Assert.Equal(0, spawner.currentWolves);
@@ -63,6 +65,10 @@ public class CreatureTests {
 		for (int i = 0; i < 5; i++) play.Do("wait 2.2", "go Default Spawn", "wait 58");
 		Assert.Equal(5, spawner.currentWolves);
 		Assert.Equal(5, Count("Wolf(Clone)"));
+
+		play = new Play().Level(2);
+		play.Do("wait 30.1", "go Wolf(Clone) 25", "wait 3");
+		Assert.Equal("2", Play.Text("Lives Text"));
 	}
 
 	[Fact]
@@ -132,6 +138,7 @@ public class CreatureTests {
 		play.Do("wait 2.1");
 		Assert.Contains("log: hit by rock", play.Do("go Lava Rock(Clone)"));
 		Assert.Equal(PlayerStats.HelmetStatus.HIT_COOLDOWN, Play.Get<PlayerStats>("Player").helmetStatus);
+		Assert.DoesNotContain("log: started", play.Do("go Boss Arena Start", "go Boss Trigger"));
 
 		play.Do("go Boss Arena Start", "go Boss 3.5", "face Boss");
 		UnityEngine.UI.Slider health = Play.Get<UnityEngine.UI.Slider>("Boss Health Bar");

@@ -121,6 +121,7 @@ public class MenuTests {
 		Assert.Equal(60, Play.Get<WhaleEvent>("WhaleEvent").timerLength);
 		Assert.Equal("Collect 10 Notes", Play.Text("Notes Quest Text"));
 		Assert.False(Play.Find("Apocalypse Event").activeSelf);
+		Assert.DoesNotContain("log: started", play.Do("go Boss Trigger"));
 	}
 
 	[Fact]
