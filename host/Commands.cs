@@ -70,14 +70,28 @@ public class Commands {
 		} else {
 			distance = 0;
 		}
-		Transform player = Player().transform;
-		Vector3 destination = Target(name).transform.position;
-		Vector3 way = destination - player.position;
-		player.position = way.magnitude > distance ? destination - way.normalized * distance : player.position;
+		GameObject player = Player();
+		GameObject target = Target(name);
+		Vector3 destination = target.transform.position;
+		Vector3 way = destination - player.transform.position;
+		if (way.magnitude > distance) {
+			// A solid body on the way, other than the player's or the target's own, stops the walk short of it.
+			Ray ray = new Ray(player.transform.position, way);
+			RaycastHit block = Physics.SphereCastAll(ray, player.GetComponent<Collider>().radius, way.magnitude - distance)
+				.Where(h => !h.collider.isTrigger && h.collider.gameObject != player && h.collider.gameObject != target)
+				.OrderBy(h => h.distance).FirstOrDefault();
+			if (block.collider == null) {
+				player.transform.position = destination - way.normalized * distance;
+			} else {
+				player.transform.position += way.normalized * block.distance;
+				output.Add("blocked: " + block.collider.name);
+			}
+		}
 		EngineHost.Frame();
 	}
 
 	void Attack () {
+		if (Time.timeScale == 0) return;
 		GameObject player = Player();
 		Collider hitBox = player.transform.Find("PlayerAttackHitBox").GetComponent<Collider>();
 		player.animation.Play(AttackClip);
@@ -99,12 +113,13 @@ public class Commands {
 		foreach (Drawn d in EngineHost.Drawn) {
 			if (seen.Add(d.ToString())) output.Add(d.kind + ": " + d.text + " (" + ColourName(d.color) + ")");
 		}
+		// A text is printed when it comes on screen and when it changes there; hidden, it is remembered as null.
 		foreach (Text t in EngineHost.All<Text>()) {
+			string shown = t.enabled && t.gameObject.activeInHierarchy ? t.text : null;
 			string before;
-			if (!texts.TryGetValue(t, out before) || before != t.text) {
-				if (before != null || t.text != "") output.Add("text " + t.name + ": " + t.text);
-				texts[t] = t.text;
-			}
+			texts.TryGetValue(t, out before);
+			if (shown != null && shown != before && (before != null || shown != "")) output.Add("text " + t.name + ": " + shown);
+			texts[t] = shown;
 		}
 	}
 

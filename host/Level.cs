@@ -502,6 +502,7 @@ public static partial class Scenes {
 		EndGame end = Obj("End Trigger", new Vector3(0, 1, -100)).AddComponent<EndGame>();
 		Body(end.gameObject, 1.5f);
 		end.blockingFence = Obj("Fence", new Vector3(0, 1, -95));
+		Body(end.blockingFence, 7, false);
 		quests.endgame = end;
 		Obj("Leaderboard").AddComponent<dreamloLeaderBoard>();
 

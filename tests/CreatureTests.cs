@@ -156,7 +156,9 @@ public class CreatureTests {
 		Assert.False(Play.Find("Boss Timer").activeSelf);
 		Assert.Equal("0", Play.Text("Result Value"));
 		float toTimerEnd = System.Math.Max(9, 100.5f - (Time.time - fightStart));
-		Assert.DoesNotContain("level: gameover", play.Do("wait " + toTimerEnd.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+		string shown = play.Do("wait " + toTimerEnd.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		Assert.DoesNotContain("level: gameover", shown);
+		Assert.DoesNotContain("text Boss Timer", shown);
 		play.Do("type Rex", "wait 0.02", "Return");
 		Assert.Matches("^Rex\\|50\\|[0-9]+\n$", System.IO.File.ReadAllText("leaderboard.txt"));
 

@@ -47,7 +47,8 @@ public class MenuTests {
 		ScoringManager.score = 300;
 		KillEnemy.enemiesKilled = 4;
 		QuestManager.ranking = 3;
-		Assert.Contains("text Achievement Total: 0 / 30", play.Do("Return"));
+		play.Do("Return");
+		Assert.Equal("0 / 30", Play.Text("Achievement Total"));
 		Assert.True(Play.Find("Difficulty Options").activeSelf);
 		Assert.Contains("level: intro", play.Do("DownArrow", "Return"));
 		Assert.Equal(GlobalVars.DifficultySetting.HARD, GlobalVars.difficultySetting);
@@ -94,7 +95,9 @@ public class MenuTests {
 		Assert.Equal("Go now, and save the island!", Play.Text("Dialog Text"));
 		play.Do("Space", "wait 0.5");
 		Assert.True(Play.Get<Camera>("Main Camera").fieldOfView < 60);
-		Assert.Contains("level: level01", play.Do("wait 1.5"));
+		string shown = play.Do("wait 1.5");
+		Assert.Contains("level: level01", shown);
+		Assert.DoesNotContain("LEVEL CLEAR!", shown);
 
 		play = new Play(Play.Achievements(40));
 		play.Do("Return");
@@ -127,13 +130,16 @@ public class MenuTests {
 	[Fact]
 	public void Pause () {
 		Play play = new Play().Level();
-		play.Do("Escape");
+		Assert.Contains("text Pause Text: PAUSED - click to resume", play.Do("Escape"));
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Play.Find("Pause Menu").activeSelf);
 		Assert.Equal(0, AudioListener.volume);
 		Vector3 horse = Play.Find("Horse").transform.position;
 		play.Do("wait 1");
 		Assert.Equal(horse, Play.Find("Horse").transform.position);
+		bool returned = System.Threading.Tasks.Task.Run(() => play.Do("attack")).Wait(5000);
+		EngineHost.quit |= !returned;
+		Assert.True(returned);
 		play.Do("click");
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(Play.Find("Pause Menu").activeSelf);

@@ -49,6 +49,13 @@ public class Play {
 		return this;
 	}
 
+	// Ticks the green coins' and the notes' quests: a ranking of 2 takes the Fence down.
+	public Play Ranked () {
+		Rich();
+		for (int i = 1; i <= 5; i++) Do("go Note " + i);
+		return this;
+	}
+
 	// Walks into the store, moves the highlight to the entry, buys it and walks out again.
 	public string Buy (int entry) {
 		Do("go Store Entrance", "wait 0.02");

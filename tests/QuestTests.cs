@@ -85,35 +85,39 @@ public class QuestTests {
 		Assert.True(Play.Find("Fence").activeSelf);
 		play.Rich();
 		Assert.True(Play.Find("Fence").activeSelf);
+		Assert.Contains("blocked: Fence", play.Do("go End Trigger"));
+		Assert.False(Play.Find("Level Clear Event").activeSelf);
 		play.Do("go Note 1", "go Note 2", "go Note 3", "go Note 4", "go Note 5");
 		Assert.False(Play.Find("Fence").activeSelf);
 		play.Do("go Quest Board");
 		Assert.Equal("2 / 10", Play.Text("Ranking Text"));
+		play.Do("go End Trigger");
+		Assert.True(Play.Find("Level Clear Event").activeSelf);
 	}
 
 	[Fact]
 	public void LevelClear () {
-		Play play = new Play("Normal Achievements\t1000000000\n").Level().Rich();
+		Play play = new Play("Normal Achievements\t1000000000\n").Level().Ranked();
 		play.Do("go End Trigger");
 		Assert.True(Play.Find("Level Clear Event").activeSelf);
 		Assert.False(Play.Find("HUD").activeSelf);
 		Assert.False(Play.Find("Player").activeSelf);
 		Assert.Equal(Play.Find("Victory Camera"), Camera.main.gameObject);
-		Assert.Equal("1000000010", PlayerPrefs.GetString("Normal Achievements"));
-		Assert.Contains("Normal Achievements\t1000000010", System.IO.File.ReadAllText("PlayerPrefs.txt"));
-		Assert.Equal("1", Play.Text("Result Value"));
+		Assert.Equal("1001000010", PlayerPrefs.GetString("Normal Achievements"));
+		Assert.Contains("Normal Achievements\t1001000010", System.IO.File.ReadAllText("PlayerPrefs.txt"));
+		Assert.Equal("2", Play.Text("Result Value"));
 		play.Do("wait 4.1");
 		Assert.True(Play.Get<UnityEngine.UI.Text>("Result Value").enabled);
 		Assert.Contains("text Result Value: 0", play.Do("wait 0.5"));
 		Assert.Equal("Difficulty Bonus:", Play.Text("Result Label"));
 		play.Do("wait 0.5");
 		Assert.Equal("Final Score:", Play.Text("Result Label"));
-		Assert.Equal("1", Play.Text("Result Value"));
+		Assert.Equal("2", Play.Text("Result Value"));
 		Assert.StartsWith("00:00:", Play.Text("Time Value"));
 		Assert.Contains("field: Player1", play.Do("wait 3.5"));
 		Assert.Contains("field: Rex42", play.Do("type Rex42", "wait 0.02"));
 		Assert.Contains("log: Submitted score", play.Do("Return"));
-		Assert.Matches("^Rex42\\|1\\|[0-9]+\n$", System.IO.File.ReadAllText("leaderboard.txt"));
+		Assert.Matches("^Rex42\\|2\\|[0-9]+\n$", System.IO.File.ReadAllText("leaderboard.txt"));
 		Assert.Contains("level: mainmenu", play.Do("wait 5.1"));
 	}
 }

@@ -90,7 +90,7 @@ public class RulesTests {
 
 	[Fact]
 	public void PlayerNameIsLettersAndDigits () {
-		Play play = new Play().Level();
+		Play play = new Play().Level().Ranked();
 		play.Do("go End Trigger", "wait 9");
 		Assert.Contains("field: Player1", play.Do("type Bad Name!", "wait 0.02"));
 		Assert.Contains("field: LongName", play.Do("type LongName12345", "wait 0.02"));

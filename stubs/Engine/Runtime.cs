@@ -286,16 +286,23 @@ namespace UnityEngine {
 
 	public static class Physics {
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) {
-			hitInfo = new RaycastHit { distance = float.MaxValue };
+			hitInfo = SphereCastAll(ray, 0, float.MaxValue).OrderBy(h => h.distance).FirstOrDefault();
+			return hitInfo.collider != null;
+		}
+
+		// Every collider a sphere of the radius meets moving along the ray within maxDistance; one it is already moving into is met at 0.
+		public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance) {
+			List<RaycastHit> hits = new List<RaycastHit>();
 			foreach (Collider c in Scene.LiveColliders()) {
+				float reach = c.radius + radius;
 				Vector3 toCentre = c.transform.position - ray.origin;
 				float along = Vector3.Dot(toCentre, ray.direction);
 				float miss = toCentre.sqrMagnitude - along * along;
-				if (along < 0 || miss >= c.radius * c.radius) continue;
-				float d = along - (float)Math.Sqrt(c.radius * c.radius - miss);
-				if (d < hitInfo.distance) hitInfo = new RaycastHit { collider = c, distance = d };
+				if (along < 0 || miss >= reach * reach) continue;
+				float d = Math.Max(0, along - (float)Math.Sqrt(reach * reach - miss));
+				if (d <= maxDistance) hits.Add(new RaycastHit { collider = c, distance = d });
 			}
-			return hitInfo.collider != null;
+			return hits.ToArray();
 		}
 	}
 
