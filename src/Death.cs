@@ -118,15 +118,15 @@ public class Death : MonoBehaviour {
 		player.transform.position = checkpointManager.getLastCheckpointPosition();
 		player.SetActive(true);
 		deathCharacter.SetActive(false);
-		isDead = false;
 
 		CancelInvoke("DropMusicPitch");
 		
 		// We need to set the track back to where it was prior to respawning due to time loss
-		if(musicManager.getCurrentPlayingTrack() != null) {
-			// Rewinds to 1.5s before the death point.
-			musicManager.getCurrentPlayingTrack().time = trackPositionPriorToDeath - 1.5f;
+		if(isDead && musicManager.getCurrentPlayingTrack() != null) {
+			// Rewinds to 1.5s before the death point, or to the start of the track.
+			musicManager.getCurrentPlayingTrack().time = Mathf.Max(0f, trackPositionPriorToDeath - 1.5f);
 		}
+		isDead = false;
 		
 		InvokeRepeating("RaiseMusicPitch", pitchAscendInterval, pitchAscendInterval);
 	}

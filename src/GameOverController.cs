@@ -34,19 +34,19 @@ public class GameOverController : MonoBehaviour {
 		Invoke("returnToMainMenu",lifeTime);
 		
 		soundTrack = this.gameObject.GetComponent<AudioSource>();
-		soundTrack.SetScheduledEndTime(lifeTime);
+		soundTrack.SetScheduledEndTime(AudioSettings.dspTime + lifeTime);
 		soundTrack.Play();
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		camera.transform.Rotate(rotationSpeed * Time.fixedDeltaTime);
-		// Each frame closes a fixed fraction of the gap to the target, e.g. a speed of 1 and a
-		// step of 0.02 close 2% of the remaining difference, so the change slows as it nears the
+		camera.transform.Rotate(rotationSpeed * Time.deltaTime);
+		// Each frame closes a fraction of the gap to the target, e.g. a speed of 1 and a frame of
+		// 0.02 seconds close 2% of the remaining difference, so the change slows as it nears the
 		// target.
-		backgroundSpriteRenderer.color = Color.Lerp(backgroundSpriteRenderer.color, nextRandomColour, colourLerpSpeed * Time.fixedDeltaTime);
+		backgroundSpriteRenderer.color = Color.Lerp(backgroundSpriteRenderer.color, nextRandomColour, colourLerpSpeed * Time.deltaTime);
 		
-		gameOverText.color = Color.Lerp(gameOverText.color, Color.black, textLerpSpeed * Time.fixedDeltaTime);
+		gameOverText.color = Color.Lerp(gameOverText.color, Color.black, textLerpSpeed * Time.deltaTime);
 	}
 	
 	private void pickRandomColour()

@@ -144,6 +144,7 @@ public class IntroManager : MonoBehaviour {
 		textPosition = 0;
 		dialogTextBox.text = string.Empty;
 		// Typing restarts from the first character of the new line.
+		CancelInvoke("writeDialog");
 		InvokeRepeating("writeDialog", dialogTextWriteInterval, dialogTextWriteInterval);
 		
 		//begin next cut scene
@@ -183,6 +184,7 @@ public class IntroManager : MonoBehaviour {
 		
 		// Resets alpha to the transparent base colour and starts the fade for this scene.
 		currentColor = baseColor;
+		CancelInvoke ("applyFadeInEffect");
 		InvokeRepeating ("applyFadeInEffect", alphaLerpInterval, alphaLerpInterval);
 	}
 	

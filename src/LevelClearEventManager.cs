@@ -320,7 +320,8 @@ public class LevelClearEventManager : MonoBehaviour {
 
 		string newSet = string.Empty;
 
-		// Both strings need at least 10 characters; a missing key returns an empty string.
+		// A missing key returns an empty string, which counts as nothing unlocked yet.
+		previousAchievements = previousAchievements.PadRight(10, '0');
 		for(int i=0; i<10; i++){
 			string newChar = string.Empty;
 			if(previousAchievements[i] == '1' || currentAchievements[i] == '1'){

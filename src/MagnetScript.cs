@@ -32,8 +32,7 @@ public class MagnetScript : MonoBehaviour {
 		player = GameObject.Find ("Player");
 		camManager = GameObject.Find ("CameraManager").GetComponent<CameraManager>();
 		
-		// APOCALYPSE has no case, so eruptionRate stays 0 and the erupt InvokeRepeating is started
-		// with a zero interval.
+		// APOCALYPSE erupts as often as EVIL.
 		switch(GlobalVars.difficultySetting){
 			case GlobalVars.DifficultySetting.NORMAL:
 			eruptionRate = 1.25f;
@@ -48,6 +47,7 @@ public class MagnetScript : MonoBehaviour {
 			break;
 			
 			case GlobalVars.DifficultySetting.EVIL:
+			case GlobalVars.DifficultySetting.APOCALYPSE:
 			eruptionRate = 0.5f;
 			break;
 		}

@@ -111,11 +111,11 @@ public class MainMenuController : MonoBehaviour {
 				GUI.TextField(new Rect(labelPosInScrnCoordsVEC2.x,labelPosInScrnCoordsVEC2.y,400,31), creditText);
 			}
 			
-		}else if(currentActiveMenu == CurrentActiveMenu.DIFFICULTY && lastSelection == 4){
+		}else if(currentActiveMenu == CurrentActiveMenu.DIFFICULTY && currentSelection == 4){
 			System.TimeSpan timeLeft = apocalypseTime.Subtract(System.DateTime.Now);
-			// The remaining span is shown as a DateTime built from its ticks, so the "dd" field
-			// counts from day 1 and a negative span throws.
-			GUI.Label(new Rect(labelPosInScrnCoordsVEC2.x,labelPosInScrnCoordsVEC2.y,400,40), "The Apocalypse is coming in: "+ new System.DateTime(timeLeft.Ticks).ToString("dd\\d hh\\h mm\\m ss\\s"));
+			// The remaining span is shown in whole days, hours, minutes and seconds, and stays at
+			// zero once the date has passed.
+			GUI.Label(new Rect(labelPosInScrnCoordsVEC2.x,labelPosInScrnCoordsVEC2.y,400,40), "The Apocalypse is coming in: "+ new System.TimeSpan(System.Math.Max(0, timeLeft.Ticks)).ToString("dd\\d\\ hh\\h\\ mm\\m\\ ss\\s"));
 		}
 	}
 	

@@ -13,8 +13,7 @@ public class NotesCollector : MonoBehaviour {
 	public GameObject player;
 	
 	/// <summary>
-	/// APOCALYPSE has no case, so collectionGoal stays 0 and the == check never completes the
-	/// quest.
+	/// APOCALYPSE asks for as many notes as EVIL.
 	/// </summary>
 	void Start () {
 		switch(GlobalVars.difficultySetting){
@@ -31,6 +30,7 @@ public class NotesCollector : MonoBehaviour {
 				break;
 				
 			case GlobalVars.DifficultySetting.EVIL:
+			case GlobalVars.DifficultySetting.APOCALYPSE:
 				collectionGoal = 20;
 				break;
 		}

@@ -22,14 +22,15 @@ public class RideHoverBoard : MonoBehaviour {
 	}
 	
 	// Update is called once per frame
+	void Update () {
+		if (isRiding && !lockedOut && Input.GetKeyDown(KeyCode.Space)) {
+			ExitRidingMode();
+		}
+	}
+	
 	void FixedUpdate () {
 		if (isRiding) {
 			if(lockedOut) {
-				return;
-			}
-		
-			if (Input.GetKeyDown(KeyCode.Space)) {
-				ExitRidingMode();
 				return;
 			}
 			

@@ -34,6 +34,7 @@ public class StoreMenu : MonoBehaviour {
 	private AudioSource[] storeSounds; //move 0 | purchase 1 | bday cake 2
 	private int selection;
 	private int storeListCount;
+	private GameObject[] shownSlots;
 	
 	void Start () {
         storeSounds = gameObject.GetComponents<AudioSource>();
@@ -69,6 +70,7 @@ public class StoreMenu : MonoBehaviour {
 	public void refreshStoreDisplay(){
 		
 		int dynStoreCount=0;
+		shownSlots = new GameObject[slots.Length];
 		
 		foreach(GameObject itemBox in slots) { //Coded assmuing a single xt child pair	
 			Item item = itemBox.GetComponent<Item>();
@@ -89,6 +91,7 @@ public class StoreMenu : MonoBehaviour {
 				nameText.text=item.name;
 				costText.text=""+item.cost;
 				
+				shownSlots[dynStoreCount] = itemBox;
 				dynStoreCount++;
 			}
 		}
@@ -99,7 +102,7 @@ public class StoreMenu : MonoBehaviour {
 	private void markFieldAsSelected(int index){
 		for (int i=0; i<storeListCount; i++)
 		{
-			Text text = slots[i].GetComponentsInChildren<Text>()[0];
+			Text text = shownSlots[i].GetComponentsInChildren<Text>()[0];
 			if (i == index)
 				text.color = Color.blue;
 			else
@@ -109,7 +112,7 @@ public class StoreMenu : MonoBehaviour {
 	
 	private void AttemptToPurchase(){
 		CoinsManager coins = coinsGameObject.GetComponent<CoinsManager>();
-		Item item = slots[selection].GetComponent<Item>();
+		Item item = shownSlots[selection].GetComponent<Item>();
 		InventoryManager inventory = inventoryGameObject.GetComponent<InventoryManager>(); 
 		
 		Text dialogText = storeDialog.GetComponent<Text>();

@@ -97,6 +97,11 @@ public class WolfAI : MonoBehaviour {
 			roamSpeed = UnityEngine.Random.Range(10f, 20f);
 			break;
 		}
+		
+		// A wolf starts out roaming, so the roaming setup runs here once.
+		agent.speed = roamSpeed;
+		animation.wrapMode = WrapMode.Loop;
+		animation.CrossFade(WALK_ANIM_NAME);
 	}
 	
 	void Update () {

@@ -41,6 +41,16 @@ public class EventTests {
 		Assert.True(Playing("Main_Theme"));
 		Assert.Equal(Play.Find("Main Camera"), Camera.main.gameObject);
 		Assert.Equal("5", Play.Text("Lives Text"));
+
+		// On Apocalypse the volcano erupts every half second.
+		play = new Play(Play.Achievements(40)).Level(4);
+		play.Buy(2);
+		play.Do("go Chest 2");
+		play.Use(0);
+		play.Do("go MagnetEvent");
+		play.Use(1);
+		play.Do("wait 1");
+		Assert.Equal(2, System.Linq.Enumerable.Count(EngineHost.All<Transform>(), t => t.name == "Lava Rock(Clone)"));
 	}
 
 	[Fact]

@@ -67,6 +67,15 @@ public class ItemTests {
 		play.Do("go Default Spawn");
 		Assert.False(Play.Find("Store Menu").activeSelf);
 		Assert.Equal(Play.Find("Main Camera"), Camera.main.gameObject);
+
+		// An empty slot before the others is skipped by the highlight and the purchase.
+		Play.Get<Item>("Store Slot 1").item = Item.ItemID.Empty;
+		play.Do("go Store Entrance", "wait 0.02");
+		Assert.False(Play.Find("Store Slot 1").activeSelf);
+		Assert.Equal(Color.blue, Play.Get<UnityEngine.UI.Text>("Store Slot 2 Name").color);
+		play.Do("UpArrow", "Return");
+		Assert.Equal(Color.blue, Play.Get<UnityEngine.UI.Text>("Store Slot 5 Name").color);
+		Assert.Equal(StoreMenu.INVENTORY_FULL_TEXT, Play.Text("Store Dialog"));
 	}
 
 	[Fact]

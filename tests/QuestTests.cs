@@ -73,6 +73,11 @@ public class QuestTests {
 		play.Do("go Note 5");
 		Assert.Equal("tick", Play.Quest(3));
 		Assert.Contains("label: lvl up! (red)", play.Do("wait 1"));
+
+		play = new Play(Play.Achievements(40)).Level(4);
+		Assert.Equal("Collect 20 Notes", Play.Text("Notes Quest Text"));
+		for (int i = 1; i <= 20; i++) play.Do("go Note " + i);
+		Assert.Equal("tick", Play.Quest(3));
 	}
 
 	[Fact]

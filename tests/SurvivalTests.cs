@@ -30,11 +30,18 @@ public class SurvivalTests {
 		Assert.Equal("1", Play.Text("Lives Text"));
 		Assert.Equal("cross", Play.Quest(9));
 
+		float beforeFall = theme.time;
 		player.transform.position = new Vector3(0, -30, 0);
 		play.Do("wait 0.1");
 		Assert.Equal(new Vector3(0, 1, 0), player.transform.position);
 		Assert.Equal("1", Play.Text("Lives Text"));
+		Assert.True(theme.time > beforeFall);
 		Assert.Contains("level: gameover", play.Do("Minus", "wait 2.2"));
+
+		// A death in the track's first 1.5 seconds rewinds it to its start.
+		play = new Play().Level();
+		play.Do("Minus", "wait 2.2");
+		Assert.True(Play.Find("Music").GetComponents<AudioSource>()[0].time >= 0);
 	}
 
 	[Fact]

@@ -159,7 +159,7 @@ namespace UnityEngine {
 			if (!isPlaying) return;
 			time += dt * pitch;
 			float length = clip == null ? 0 : clip.length;
-			if (scheduledEnd >= 0 && time >= scheduledEnd) isPlaying = false;
+			if (scheduledEnd >= 0 && AudioSettings.dspTime >= scheduledEnd) isPlaying = false;
 			else if (time >= length) {
 				if (loop && length > 0) time -= length;
 				else isPlaying = false;
@@ -175,6 +175,11 @@ namespace UnityEngine {
 			source.Play();
 			Destroy(oneShot, clip == null ? 0 : clip.length);
 		}
+	}
+
+	// The audio clock runs with the stand-in's game time, as its sources do.
+	public static class AudioSettings {
+		public static double dspTime { get { return Time.now; } }
 	}
 
 	public static class AudioListener {

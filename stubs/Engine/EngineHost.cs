@@ -71,7 +71,7 @@ namespace UnityEngine {
 		}
 
 		public static void Touch() {
-			Input.touchList.Add(new Touch { phase = TouchPhase.Began });
+			Input.touchList.Add(new Touch { phase = TouchPhase.Began, position = Input.mousePosition });
 			Frame();
 		}
 
