@@ -4,10 +4,6 @@
 using UnityEngine;
 
 public class DebugText : MonoBehaviour {
-    public DebugText()
-    {
-    }
-
     public static void setText(string s) {
     }
 

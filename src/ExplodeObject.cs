@@ -57,7 +57,6 @@ public class ExplodeObject : MonoBehaviour {
 		
 		//disable render
 		this.gameObject.renderer.enabled = false;
-		this.gameObject.renderer.enabled = false;
 		timer.gameObject.SetActive (false);
 	}
 }

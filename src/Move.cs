@@ -33,7 +33,7 @@ public class Move : MonoBehaviour
 		boardMovement *=Time.fixedDeltaTime;
 		// The first flip comes after reverseSeconds and then repeats at that interval; for
 		// example, 4 gives flips at 4, 8 and 12 seconds.
-		InvokeRepeating("ReverseDirection",(float)reverseSeconds,(float)reverseSeconds);
+		InvokeRepeating("ReverseDirection",reverseSeconds,reverseSeconds);
 		startingPosition = transform.localPosition;
 	}
 	

@@ -7,7 +7,7 @@ public class MoveBox : MonoBehaviour {
 	Vector3 speed = new Vector3(3, 0, .0f);
 
 	void Start () {
-		Debug.Log(gameObject.name.ToString());
+		Debug.Log(gameObject.name);
 	}
 
 	void FixedUpdate () {

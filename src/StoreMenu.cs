@@ -86,7 +86,7 @@ public class StoreMenu : MonoBehaviour {
 				
 				// The texture path is the item number under items/; for example, item 5 loads
 				// items/5 from Resources.
-				image.texture = (Texture)Resources.Load("items/"+item.item.ToString()) as Texture2D;
+				image.texture = Resources.Load("items/"+item.item.ToString()) as Texture2D;
 				
 				nameText.text=item.name;
 				costText.text=""+item.cost;
@@ -130,9 +130,7 @@ public class StoreMenu : MonoBehaviour {
 		}else{
 			dialogText.text=THANKS_TEXT;
 			
-			InventoryManager invManagerScript = inventoryGameObject.GetComponent<InventoryManager>();
-			
-			invManagerScript.ItemSlots[invOpenSlot].GetComponent<Item>().item = item.item;
+			inventory.ItemSlots[invOpenSlot].GetComponent<Item>().item = item.item;
 			coins.AddCoins(item.cost*-1);
 			
 			storeSounds[1].Play();
