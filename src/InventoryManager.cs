@@ -14,7 +14,7 @@ public class InventoryManager : MonoBehaviour {
 	public GameObject SelectionBox;
 	public GameObject StoreMenu;
 	
-	public GameObject[] ItemSlots = new GameObject[8];
+	public GameObject[] ItemSlots = new GameObject[TOTAL_ITEM_SLOTS];
 	
 	private const int TOTAL_ITEM_SLOTS = 8;
 	private int selectionIndex;

@@ -298,16 +298,16 @@ public class LevelClearEventManager : MonoBehaviour {
 
 		switch(GlobalVars.difficultySetting){
 		case GlobalVars.DifficultySetting.NORMAL:
-			previousAchievements= PlayerPrefs.GetString("Normal Achievements");
+			previousAchievements= PlayerPrefs.GetString(GlobalVars.NORMAL_ACHIEVEMENTS_KEY_NAME);
 			break;
 		case GlobalVars.DifficultySetting.HARD:
-			previousAchievements= PlayerPrefs.GetString("Hard Achievements");
+			previousAchievements= PlayerPrefs.GetString(GlobalVars.HARD_ACHIEVEMENTS_KEY_NAME);
 			break;
 		case GlobalVars.DifficultySetting.VERY_HARD:
-			previousAchievements= PlayerPrefs.GetString("Very Hard Achievements");
+			previousAchievements= PlayerPrefs.GetString(GlobalVars.VERY_HARD_ACHIEVEMENTS_KEY_NAME);
 			break;
 		case GlobalVars.DifficultySetting.EVIL:
-			previousAchievements= PlayerPrefs.GetString("Evil Achievements");
+			previousAchievements= PlayerPrefs.GetString(GlobalVars.EVIL_ACHIEVEMENTS_KEY_NAME);
 			break;
 		default:
 			break;
@@ -335,16 +335,16 @@ public class LevelClearEventManager : MonoBehaviour {
 
 		switch(GlobalVars.difficultySetting){
 		case GlobalVars.DifficultySetting.NORMAL:
-			PlayerPrefs.SetString("Normal Achievements", newSet);
+			PlayerPrefs.SetString(GlobalVars.NORMAL_ACHIEVEMENTS_KEY_NAME, newSet);
 			break;
 		case GlobalVars.DifficultySetting.HARD:
-			PlayerPrefs.SetString("Hard Achievements", newSet);
+			PlayerPrefs.SetString(GlobalVars.HARD_ACHIEVEMENTS_KEY_NAME, newSet);
 			break;
 		case GlobalVars.DifficultySetting.VERY_HARD:
-			PlayerPrefs.SetString("Very Hard Achievements", newSet);
+			PlayerPrefs.SetString(GlobalVars.VERY_HARD_ACHIEVEMENTS_KEY_NAME, newSet);
 			break;
 		case GlobalVars.DifficultySetting.EVIL:
-			PlayerPrefs.SetString("Evil Achievements", newSet);
+			PlayerPrefs.SetString(GlobalVars.EVIL_ACHIEVEMENTS_KEY_NAME, newSet);
 			break;
 		default:
 			break;

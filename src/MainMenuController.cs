@@ -342,20 +342,20 @@ public class MainMenuController : MonoBehaviour {
 		bool initialisedMissingAchievements = false;
 
 		//create new player achievement if they dont have one already
-		if(!PlayerPrefs.HasKey("Normal Achievements")){
-			PlayerPrefs.SetString("Normal Achievements","0000000000");
+		if(!PlayerPrefs.HasKey(GlobalVars.NORMAL_ACHIEVEMENTS_KEY_NAME)){
+			PlayerPrefs.SetString(GlobalVars.NORMAL_ACHIEVEMENTS_KEY_NAME,GlobalVars.STARTING_ACHIEVEMENTS_VALUE);
 			initialisedMissingAchievements = true;
 		}
-		if(!PlayerPrefs.HasKey("Hard Achievements")){
-			PlayerPrefs.SetString("Hard Achievements","0000000000");
+		if(!PlayerPrefs.HasKey(GlobalVars.HARD_ACHIEVEMENTS_KEY_NAME)){
+			PlayerPrefs.SetString(GlobalVars.HARD_ACHIEVEMENTS_KEY_NAME,GlobalVars.STARTING_ACHIEVEMENTS_VALUE);
 			initialisedMissingAchievements = true;
 		}
-		if(!PlayerPrefs.HasKey("Very Hard Achievements")){
-			PlayerPrefs.SetString("Very Hard Achievements","0000000000");
+		if(!PlayerPrefs.HasKey(GlobalVars.VERY_HARD_ACHIEVEMENTS_KEY_NAME)){
+			PlayerPrefs.SetString(GlobalVars.VERY_HARD_ACHIEVEMENTS_KEY_NAME,GlobalVars.STARTING_ACHIEVEMENTS_VALUE);
 			initialisedMissingAchievements = true;
 		}
-		if(!PlayerPrefs.HasKey("Evil Achievements")){
-			PlayerPrefs.SetString("Evil Achievements","0000000000");
+		if(!PlayerPrefs.HasKey(GlobalVars.EVIL_ACHIEVEMENTS_KEY_NAME)){
+			PlayerPrefs.SetString(GlobalVars.EVIL_ACHIEVEMENTS_KEY_NAME,GlobalVars.STARTING_ACHIEVEMENTS_VALUE);
 			initialisedMissingAchievements = true;
 		}
 		
@@ -364,10 +364,10 @@ public class MainMenuController : MonoBehaviour {
 		}
 		
 		//now we can grab thje acheivements
-		string normalAchievementsAsBooleans = PlayerPrefs.GetString("Normal Achievements");
-		string hardAchievementsAsBooleans = PlayerPrefs.GetString("Hard Achievements");
-		string veryHardAchievementsAsBooleans = PlayerPrefs.GetString("Very Hard Achievements");
-		string evilAchievementsAsBooleans = PlayerPrefs.GetString("Evil Achievements");
+		string normalAchievementsAsBooleans = PlayerPrefs.GetString(GlobalVars.NORMAL_ACHIEVEMENTS_KEY_NAME);
+		string hardAchievementsAsBooleans = PlayerPrefs.GetString(GlobalVars.HARD_ACHIEVEMENTS_KEY_NAME);
+		string veryHardAchievementsAsBooleans = PlayerPrefs.GetString(GlobalVars.VERY_HARD_ACHIEVEMENTS_KEY_NAME);
+		string evilAchievementsAsBooleans = PlayerPrefs.GetString(GlobalVars.EVIL_ACHIEVEMENTS_KEY_NAME);
 		
 		int achievementCount = 0;
 		

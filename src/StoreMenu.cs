@@ -76,7 +76,7 @@ public class StoreMenu : MonoBehaviour {
 			Item item = itemBox.GetComponent<Item>();
 			// An item value of 0 marks an empty slot, which is hidden and not counted in
 			// storeListCount.
-			if(item.item==0){
+			if(item.item==Item.ItemID.Empty){
 				itemBox.SetActive(false);
 			}else{
 				RawImage image= itemBox.GetComponent<RawImage>();
