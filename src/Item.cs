@@ -135,8 +135,8 @@ public class Item : MonoBehaviour {
 			break;
 		case ItemID.Dynamite:
 			Debug.Log("Used Dynamite item");
-			DetonationItemManager managery = GameObject.Find("DetonationManager").GetComponent<DetonationItemManager>();
-			GameObject detonator = managery.GetNearbyDetonator();
+			DetonationItemManager detonationManager = GameObject.Find("DetonationManager").GetComponent<DetonationItemManager>();
+			GameObject detonator = detonationManager.GetNearbyDetonator();
 			// An already detonated target counts as nothing nearby, so dynamite is not spent twice
 			// on one target.
 			if (detonator == null || detonator.GetComponent<ExplodeObject>().detonated) {

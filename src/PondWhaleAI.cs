@@ -15,7 +15,7 @@ public class PondWhaleAI : MonoBehaviour {
 	public Material[] normalWhaleMaterials;
 
 	void Start () {
-		swtichToGhostWhale();
+		switchToGhostWhale();
 		// GetComponentsInChildren also returns the PondPoints parent itself, which the
 		// zero-position check in chooseRandomTarget is there to skip.
 		roamTargets = GameObject.Find("PondPoints").GetComponentsInChildren<Transform>();
@@ -64,7 +64,7 @@ public class PondWhaleAI : MonoBehaviour {
 		}
 	}
 	
-	public void swtichToGhostWhale () {
+	public void switchToGhostWhale () {
 		isGhostWhale = true;
 		currentSKR.materials = ghostWhaleMaterials;
 		// The material is set a second time through the renderer to keep the ghost look from
@@ -72,7 +72,7 @@ public class PondWhaleAI : MonoBehaviour {
 		currentSKR.renderer.material = ghostWhaleMaterials[0]; //stops it from switching back to normal
 	}
 	
-	public void swtichToNormalWhale () {
+	public void switchToNormalWhale () {
 		isGhostWhale = false;
 		currentSKR.materials = normalWhaleMaterials;
 		currentSKR.renderer.material = normalWhaleMaterials[0];

@@ -84,8 +84,8 @@ public class StoreMenu : MonoBehaviour {
 				Text nameText = text[0];
 				Text costText = text[1];
 				
-				// The texture path is the item number under items/; for example, item 5 loads
-				// items/5 from Resources.
+				// The texture path is the item's name under items/; for example, Magnet loads
+				// items/Magnet from Resources.
 				image.texture = Resources.Load("items/"+item.item.ToString()) as Texture2D;
 				
 				nameText.text=item.name;
