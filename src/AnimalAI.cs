@@ -48,7 +48,7 @@ public class AnimalAI : MonoBehaviour {
 		// Remove the first element from gateTargets, because the FIRST is the container
 		Transform[] clearGate = (Transform[])gateTargets.Clone();
 		gateTargets = new Transform[gateTargets.Length-1];
-		// Pass it all over to myRray from the rubbish array.
+		// Pass it all over to gateTargets from the rubbish array.
 		System.Array.Copy(clearGate, 1, gateTargets, 0, gateTargets.Length);
 		
 		herdingTarget = chooseClosestGateTarget();
